@@ -7,4 +7,4 @@ namespace Codes;
 /// <summary>
 /// Pairs a target path with its backup location and recorded SHA-256 hash.
 /// </summary>
-internal sealed record BackupEntry(string TargetPath, string BackupPath, string Sha256, bool Existed, bool IsDirectory);
+internal sealed record JournalEntry(string TargetPath, string BackupPath, string Sha256, bool Existed, bool IsDirectory);

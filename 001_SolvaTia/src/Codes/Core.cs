@@ -206,7 +206,7 @@ internal sealed record UpdateArguments(string PackagePath, string TargetDirector
         => options.TryGetValue(key, out string? value) && bool.TryParse(value, out bool parsed) ? parsed : null;
 }
 
-internal sealed record OperationResult(bool Succeeded, bool RolledBack, string Details)
+internal sealed record UpdateResult(bool Succeeded, bool RolledBack, string Details)
 {
     /// <summary>
     /// Set separately through init. App shows only Details, without the generic failure message,
@@ -214,5 +214,5 @@ internal sealed record OperationResult(bool Succeeded, bool RolledBack, string D
     /// </summary>
     internal bool RollbackFailed { get; init; }
 
-    internal static OperationResult Success() => new(true, false, string.Empty);
+    internal static UpdateResult Success() => new(true, false, string.Empty);
 }

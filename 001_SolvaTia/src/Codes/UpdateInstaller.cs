@@ -15,15 +15,15 @@ namespace Codes;
 /// </summary>
 internal sealed class UpdateInstaller
 {
-    private UpdateContext _context;
+    private UpdateArguments _context;
     private Action<string, double> _progress;
-    private const string StagingFolderName = ".launcher-update-staging";
-    private const string BackupFolderName = ".launcher-update-backup";
+    internal const string StagingFolderName = ".launcher-update-staging";
+    internal const string BackupFolderName = ".launcher-update-backup";
     private readonly List<JournalEntry> _journal;
     private readonly HashSet<string> _touchedPaths;
     private UpdateTransaction _transaction;
 
-    public UpdateInstaller(UpdateContext context, Action<string, double> progress)
+    public UpdateInstaller(UpdateArguments context, Action<string, double> progress)
     {
         _context = context;
         _progress = progress;
@@ -57,7 +57,7 @@ internal sealed class UpdateInstaller
             _progress(StringTable.Text55(), 16d);
             ExtractPackage(stagingDirectory);
             _progress(StringTable.Text55(), 44d);
-            InstallChecks.ValidateStaging(stagingDirectory);
+            SignatureVerifier.VerifyDirectorySignatures(stagingDirectory);
             _transaction.Record(LevelCode.One, ModeCode.Zero, StringTable.Text53());
             _progress(StringTable.Text56(), 50d);
             BackupTargets(stagingDirectory, backupDirectory);
@@ -422,7 +422,7 @@ internal sealed class UpdateInstaller
                 throw new InvalidDataException(StringTable.Text14() + requiredFile + StringTable.Text15());
             }
         }
-        InstallChecks.ValidateInstalled(_context.TargetDirectory);
+        SignatureVerifier.VerifyRequiredFiles(_context.TargetDirectory);
     }
 
     private bool Rollback()

@@ -30,7 +30,7 @@ public partial class App : Application
         _ = Task.Run(() => { var result = runner.Install(); Dispatcher.Invoke(() => Finish(request, result)); });
     }
 
-    private void Finish(UpdateArguments request, OperationResult result)
+    private void Finish(UpdateArguments request, UpdateResult result)
     {
         var window = _window!;
         // A choice made after a successful install exits with code 0. Every failure path exits
