@@ -246,7 +246,7 @@ internal sealed class BaselineManager(
             return backupPath;
         }
 
-        App.DiagnosticsReporter.Report(StringTable.Resource748(), backupPath, StringTable.Resource759(),
+        DiagnosticsReporter.Report(StringTable.Resource748(), backupPath, StringTable.Resource759(),
             StringTable.Resource760(), snapshot.Path);
         // CreateNew fails if another writer created the same backup in the meantime. WriteThrough
         // and the explicit flush push the bytes to disk before the copy is hashed to verify it.
@@ -292,7 +292,7 @@ internal sealed class BaselineManager(
         // copy.
         if (source.Exists)
         {
-            App.DiagnosticsReporter.Report(StringTable.Resource719(), mutationPath, StringTable.Resource720(),
+            DiagnosticsReporter.Report(StringTable.Resource719(), mutationPath, StringTable.Resource720(),
                 StringTable.Resource721(), sourcePath);
             File.Copy(sourcePath, mutationPath, true);
         }
@@ -332,7 +332,7 @@ internal sealed class BaselineManager(
                     StringComparison.OrdinalIgnoreCase))
                 throw new InvalidDataException(StringTable.Resource747());
 
-            App.DiagnosticsReporter.Report(StringTable.Resource748(), temp, StringTable.Resource749(),
+            DiagnosticsReporter.Report(StringTable.Resource748(), temp, StringTable.Resource749(),
                 StringTable.Resource750(), backupPath);
             await using (FileStream stream = new(temp, FileMode.CreateNew, FileAccess.Write, FileShare.None, 16384,
                 FileOptions.WriteThrough | FileOptions.Asynchronous))
@@ -342,7 +342,7 @@ internal sealed class BaselineManager(
             }
 
             EnsureNoTargetProcesses(gameDirectory, processNames);
-            App.DiagnosticsReporter.Report(StringTable.Resource211(), targetPath, StringTable.Resource751(),
+            DiagnosticsReporter.Report(StringTable.Resource211(), targetPath, StringTable.Resource751(),
                 StringTable.Resource750(), temp);
             // The restore is written to a temp file beside the target and then moved over it, so
             // the target is never left half-written. The process check is repeated just before the
@@ -378,7 +378,7 @@ internal sealed class BaselineManager(
             if (!snapshot.Exists)
                 continue;
             string destination = Path.Combine(destinationRoot, fileName);
-            App.DiagnosticsReporter.Report(StringTable.Resource719(), destination,
+            DiagnosticsReporter.Report(StringTable.Resource719(), destination,
                 StringTable.Resource753() + fileName + StringTable.Resource754(), StringTable.Resource755(), sourcePath);
             File.Copy(sourcePath, destination, true);
         }
@@ -437,7 +437,7 @@ internal sealed class BaselineManager(
             // Cancellation is checked between deletions, so a cancelled prune can leave some old
             // generations in place.
             cancellationToken.ThrowIfCancellationRequested();
-            App.DiagnosticsReporter.Report(StringTable.Resource728(), removed.FullName, StringTable.Resource729(),
+            DiagnosticsReporter.Report(StringTable.Resource728(), removed.FullName, StringTable.Resource729(),
                 StringTable.Resource730(), null);
             Directory.Delete(removed.FullName, true);
         }
@@ -482,7 +482,7 @@ internal sealed class BaselineManager(
         // either the old or the complete new document.
         string temp = path + StringTable.Resource49()
             + Guid.NewGuid().ToString(StringTable.Resource292()) + StringTable.Resource713();
-        App.DiagnosticsReporter.Report(StringTable.Resource748(), temp, StringTable.Resource762(),
+        DiagnosticsReporter.Report(StringTable.Resource748(), temp, StringTable.Resource762(),
             StringTable.Resource763(), null);
         await using (FileStream stream = new(temp, FileMode.CreateNew, FileAccess.Write, FileShare.None, 16384,
             FileOptions.WriteThrough | FileOptions.Asynchronous))
@@ -494,7 +494,7 @@ internal sealed class BaselineManager(
             await stream.FlushAsync(cancellationToken);
         }
 
-        App.DiagnosticsReporter.Report(StringTable.Resource211(), path, StringTable.Resource764(),
+        DiagnosticsReporter.Report(StringTable.Resource211(), path, StringTable.Resource764(),
             StringTable.Resource763(), temp);
         File.Move(temp, path, true);
     }

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using App;
-using App.Strings;
+using Resources;
 
 namespace Accounts;
 

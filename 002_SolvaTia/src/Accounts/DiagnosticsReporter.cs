@@ -1,4 +1,5 @@
 using System.Text;
+using System.Text.Json;
 using App;
 using SolvaTia.Launcher.Models;
 using Resources;
@@ -12,6 +13,28 @@ internal sealed class DiagnosticsReporter
     public DiagnosticsReporter(RotatingFileLogger logger)
     {
         _logger = logger;
+    }
+
+    private static readonly object AuditGate = new();
+
+    /// <summary>
+    /// Appends one JSON line per file operation to the audit log; any failure is swallowed so
+    /// auditing never interrupts the operation it records.
+    /// </summary>
+    internal static void Report(string operation, string target, string reason, string phase, string? source)
+    {
+        try
+        {
+            string line = JsonSerializer.Serialize(new { time = DateTimeOffset.Now, operation, target, source, reason, phase });
+            lock (AuditGate)
+            {
+                Directory.CreateDirectory(AppPaths.LogDirectory);
+                File.AppendAllText(Path.Combine(AppPaths.LogDirectory, "file-audit.log"), line + Environment.NewLine);
+            }
+        }
+        catch
+        {
+        }
     }
 
     /// <summary>

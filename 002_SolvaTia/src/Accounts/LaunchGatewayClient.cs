@@ -250,6 +250,13 @@ namespace Accounts
 
     internal sealed class CertificatePinMismatchException : Exception
     {
+        internal CertificatePinMismatchException(string expectedPin, string actualPin)
+            : base("The server certificate does not match the pinned certificate.")
+        {
+            ExpectedPin = expectedPin;
+            ActualPin = actualPin;
+        }
+
         internal string ExpectedPin { get; }
 
         internal string ActualPin { get; }

@@ -77,7 +77,7 @@ namespace Accounts
                 PackageInstaller = new PackageUpdater(http, integrityCache, logger),
                 News = new NewsLoader(http, logger),
                 Status = new StatusReporter(http, logger),
-                GameLauncher = new ProcessLauncher(logger, iniProtection: iniProtection),
+                GameLauncher = new ProcessLauncher(logger, recovery: iniProtection),
                 IniProtection = iniProtection,
                 Diagnostics = new DiagnosticsReporter(logger),
                 SelfUpdate = new SelfUpdater(http, logger),

@@ -59,7 +59,7 @@ internal sealed class ProcessLauncher
 
         Process? launcherProcess = null;
         Process? gameProcess = null;
-        WrapperLaunchRecord? journalRecord = null;
+        LaunchBaseline? journalRecord = null;
         try
         {
             cancellationToken.ThrowIfCancellationRequested();
@@ -171,7 +171,7 @@ internal sealed class ProcessLauncher
         }
     }
 
-    private async Task TrackGameExitAsync(Process launcherProcess, Process gameProcess, DateTimeOffset launchedAt, WrapperLaunchRecord? protectionSession, WrapperLaunchRequest launch)
+    private async Task TrackGameExitAsync(Process launcherProcess, Process gameProcess, DateTimeOffset launchedAt, LaunchBaseline? protectionSession, WrapperLaunchRequest launch)
     {
         var restored = false;
         string? restoreError = null;
@@ -420,7 +420,7 @@ internal sealed class ProcessLauncher
     /// only until the deadline. Any other exception, or a match after the deadline, propagates to
     /// the caller.
     /// </summary>
-    private async Task<ProtectionRestoreResult> RestoreProtectionWithRetryAsync(WrapperLaunchRecord protectionSession, TimeSpan timeout)
+    private async Task<PrepareLaunchResult> RestoreProtectionWithRetryAsync(LaunchBaseline protectionSession, TimeSpan timeout)
     {
         var deadline = DateTimeOffset.UtcNow + timeout;
         while (true)

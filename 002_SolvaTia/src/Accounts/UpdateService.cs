@@ -129,6 +129,39 @@ internal sealed partial class UpdateService
         await output.FlushAsync(token);
     }
 
+    /// <summary>
+    /// Downloads one manifest file into a partial file beside its destination, resuming what an
+    /// earlier attempt left, then checks size and SHA-256 against the manifest before moving it
+    /// into place and recording it in the integrity cache.
+    /// </summary>
+    private async Task DownloadFileAsync(string rootPath, string channel, ManifestFile file, int retries, int timeoutSeconds, Action<long, int> report, CancellationToken token)
+    {
+        var destinationPath = ResourceValidator.ResolveSafePath(rootPath, file.Path);
+        var partialPath = destinationPath + ".partial";
+        Directory.CreateDirectory(Path.GetDirectoryName(destinationPath)!);
+        for (var attempt = 1; ; attempt++)
+        {
+            using var timeout = CancellationTokenSource.CreateLinkedTokenSource(token);
+            if (timeoutSeconds > 0) timeout.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
+            try { await DownloadStreamAsync(channel, file, partialPath, attempt, report, timeout.Token); break; }
+            // A failed or timed-out attempt is retried, keeping its partial file to resume from;
+            // the caller's own cancellation is not.
+            catch (Exception ex) when (attempt <= retries && !token.IsCancellationRequested && ex is HttpRequestException or IOException or OperationCanceledException)
+            {
+                logger.LogTrace(StringTable.Resource647(), ex.Message, new { file = file.Path, attempt });
+            }
+        }
+        var sha256 = await UpdateVerifier.ComputeSha256Async(partialPath, token);
+        if (new FileInfo(partialPath).Length != file.Size || !string.Equals(sha256, file.Sha256, StringComparison.OrdinalIgnoreCase))
+        {
+            File.Delete(partialPath);
+            throw new InvalidDataException("The downloaded file does not match the manifest: " + file.Path);
+        }
+        ReplaceOrMoveFile(partialPath, destinationPath);
+        var installed = new FileInfo(destinationPath);
+        cache.Set(new IntegrityCacheEntry { Path = file.Path, Size = installed.Length, LastWriteUtc = installed.LastWriteTimeUtc, Sha256 = sha256 });
+    }
+
     internal static void ReplaceOrMoveFile(string temporaryPath, string finalPath)
     {
         if (!File.Exists(temporaryPath)) throw new FileNotFoundException(StringTable.Resource207(), temporaryPath);
@@ -164,3 +197,6 @@ internal sealed partial class UpdateService
         _ => ex.Message
     };
 }
+
+internal sealed class InsufficientSpaceException(long required, long available)
+    : IOException($"Not enough free disk space: {required} bytes are needed and {available} are free.");

@@ -5,11 +5,11 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using App;
-using App.Strings;
+using Resources;
 
 namespace Accounts;
 
-internal static class Launcher2
+internal static class ModuleLister
 {
     private const int ExpectedStateValue = 0;
     private const int ExpectedKindValue = 2;
@@ -19,7 +19,7 @@ internal static class Launcher2
     /// missing COM type or a null instance gives an empty list. After a logged failure, the names
     /// gathered so far are returned.
     /// </summary>
-    internal static IReadOnlyList<string> GetProcessNames(string executablePath, RotatingFileLogger logger)
+    internal static IReadOnlyList<string> FindLockingProcesses(string executablePath, RotatingFileLogger logger)
     {
         List<string> names = [];
         if (string.IsNullOrWhiteSpace(executablePath))
@@ -99,7 +99,7 @@ internal static class Launcher2
         return names;
     }
 
-    internal static string DescribeProcessNames(IReadOnlyList<string> names)
+    internal static string DescribeProcesses(IReadOnlyList<string> names)
     {
         if (names.Count == 1)
         {
@@ -123,13 +123,13 @@ internal static class Launcher2
     }
 }
 
-internal sealed record LaunchOptions(string Executable, string WorkingDirectory, string Arguments, bool WaitForChildProcesses, int ChildDetectTimeoutSeconds, IReadOnlyCollection<string> ProcessNames, bool CloseLauncherWhenGameStarts, bool CheckManifest, bool AllowRepair);
+internal sealed record WrapperLaunchRequest(string Executable, string WorkingDirectory, string Arguments, bool WaitForChildProcesses, int ChildDetectTimeoutSeconds, IReadOnlyCollection<string> ProcessNames, bool CloseLauncherWhenGameStarts, bool CheckManifest, bool AllowRepair);
 
-internal sealed record ProcessIdentity(int BootstrapProcessId, int ClientProcessId, string ClientExecutablePath);
+internal sealed record LaunchResult(int BootstrapProcessId, int ClientProcessId, string ClientExecutablePath);
 
-internal sealed class LaunchCompletedEventArgs : EventArgs
+internal sealed class LaunchLifecycleResult : EventArgs
 {
-    public LaunchCompletedEventArgs(bool earlyExit, TimeSpan elapsed, int? exitCode, string role, bool configurationRestored = false, string protectionError = null!)
+    public LaunchLifecycleResult(bool earlyExit, TimeSpan elapsed, int? exitCode, string role, bool configurationRestored = false, string protectionError = null!)
     {
         EarlyExit = earlyExit;
         Elapsed = elapsed;

@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using App.Strings;
+using Resources;
 
 namespace B;
 
@@ -9,6 +9,6 @@ internal sealed class DefaultProcessStarter : Accounts.IProcessStarter
     public Process StartProcess(ProcessStartInfo startInfo)
     {
         // Null means no new process was started, so callers never get null.
-        return Process.Start(startInfo) ?? throw new InvalidOperationException(StringTable.StringResource668());
+        return Process.Start(startInfo) ?? throw new InvalidOperationException(StringTable.Resource668());
     }
 }

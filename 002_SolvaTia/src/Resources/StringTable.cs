@@ -21,6 +21,17 @@ internal partial class StringTable
     /// before the first accessor call.
     /// </summary>
     internal static string[] CachedStrings;
+
+    /// <summary>
+    /// The packed bytes are not in this source, so the store is zeroed at the sizes the accessors
+    /// need (entries 0 through 922, ending at 24959) and every entry decodes to NUL characters.
+    /// </summary>
+    static StringTable()
+    {
+        CachedStrings = new string[923];
+        EncodedData = new byte[24959];
+    }
+
     /// <summary>
     /// Decodes one entry and stores it in the cache. The count is in bytes, not characters, so a
     /// multi-byte UTF-8 character makes the returned string shorter than count. If offset + count

@@ -34,4 +34,6 @@ namespace SolvaTia.Launcher.Infrastructure;
 [JsonSerializable(typeof(List<CompanionFileChange>))]
 internal partial class LauncherJsonContext : JsonSerializerContext
 {
+    /// <summary>The generated context already writes indented JSON.</summary>
+    internal static LauncherJsonContext Indented => Default;
 }

@@ -88,3 +88,21 @@ internal sealed class MutationMetadata
     [JsonPropertyName("HeaderType")]
     public string HeaderType { get; set; } = string.Empty;
 }
+
+/// <summary>
+/// The state of one protected file at one moment. A missing file has Exists false, length 0 and an
+/// empty hash.
+/// </summary>
+internal sealed record ProtectedFileSnapshot(string Path, bool Exists, long Length, string Sha256, DateTime LastWriteUtc, string HeaderType);
+
+internal sealed class CompanionFileChange
+{
+    [JsonPropertyName("File")]
+    public string File { get; set; } = string.Empty;
+
+    [JsonPropertyName("Before")]
+    public ProtectedFileSnapshot? Before { get; set; }
+
+    [JsonPropertyName("After")]
+    public ProtectedFileSnapshot? After { get; set; }
+}

@@ -1,0 +1,17 @@
+using System.Collections.ObjectModel;
+
+namespace App;
+
+// Named shapes of the values the services pass to the logger and return.
+internal sealed record MessageLogValue<T>(T Message);
+
+internal sealed record CountLogValue<T>(T Count);
+
+internal sealed record UriLogValue<T>(T Uri);
+
+internal sealed record FilePathError<TPath, TError>(TPath Path, TError Error);
+
+internal sealed record iz<T1, T2>(T1 Type, T2 Message);
+
+/// <summary>A read-only list that holds exactly one item.</summary>
+internal sealed class SingleItemList<T>(T item) : ReadOnlyCollection<T>([item]);
