@@ -1,7 +1,9 @@
 using System.Buffers.Binary;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using Accounts;
 using App;
 
@@ -107,5 +109,30 @@ public sealed class GatewayProtocolTests
         using EcdsaSigner signer = new();
 
         Assert.Throws<InvalidOperationException>(() => server.StartTunnel("launch", signer, "127.0.0.1", 1, "", 42, 1000));
+    }
+
+    [Fact]
+    public async Task TheGatewayCheckAcceptsOnlyThePinnedCertificate()
+    {
+        using ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256);
+        using X509Certificate2 certificate = new CertificateRequest("CN=gateway.test", key, HashAlgorithmName.SHA256)
+            .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
+        using TcpListener listener = new(IPAddress.Loopback, 0);
+        listener.Start();
+        Task gateway = Task.Run(async () =>
+        {
+            for (int connection = 0; connection < 2; connection++)
+            {
+                using TcpClient client = await listener.AcceptTcpClientAsync();
+                using SslStream tls = new(client.GetStream());
+                try { await tls.AuthenticateAsServerAsync(certificate); } catch (IOException) { }
+            }
+        });
+        using TunnelServer server = new(new RotatingFileLogger(AppPaths.LogDirectory));
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+
+        Assert.True(await server.ConnectToServerAsync("127.0.0.1", port, " " + GatewayProtocol.ComputeCertificateHash(certificate).ToUpperInvariant(), 5000, CancellationToken.None));
+        Assert.False(await server.ConnectToServerAsync("127.0.0.1", port, new string('0', 64), 5000, CancellationToken.None));
+        await gateway;
     }
 }

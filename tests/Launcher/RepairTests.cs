@@ -82,6 +82,19 @@ public sealed class RepairTests : IDisposable
     }
 
     [Fact]
+    public async Task AFailedDownloadIsReportedAndInstallsNothing()
+    {
+        UpdateService service = new(new HttpClient(new CountingHandler()), new IntegrityCacheStore(_logger, Path.Combine(_game, "integrity.json")), _logger);
+
+        UpdateResult result = await service.UpdateAsync(_game, "https://updates.invalid/", [new FileIssue(Entry("data/a.pak"), "missing")], [], true, true, 4, 2, 5, null, CancellationToken.None);
+
+        Assert.False(result.Succeeded);
+        Assert.Equal(0, result.UpdatedFiles);
+        Assert.StartsWith("data/a.pak", Assert.Single(result.Errors));
+        Assert.Empty(Directory.GetFiles(_game, "a.pak*", SearchOption.AllDirectories));
+    }
+
+    [Fact]
     public void ReplaceOrMoveFilePutsTheTemporaryFileInPlace()
     {
         string temp = Path.Combine(_game, "a.tmp");
