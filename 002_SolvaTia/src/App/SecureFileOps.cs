@@ -37,11 +37,14 @@ internal static class SecureFileOps
         }
 
         long length = new FileInfo(path).Length;
+        // An empty file has nothing to overwrite and goes straight to deletion.
         if (length > 0)
         {
+            // The stream is disposed at the end of this block, before File.Delete runs, so the
+            // delete does not collide with its own open handle.
             using FileStream stream = new(path, FileMode.Open, FileAccess.Write, FileShare.None);
             byte[] noise = new byte[length];
-            RandomNumberGenerator.Fill(noise);
+            RandomNumberGenerator.Fill(noise); // random, not zero - keep deleted bytes unhelpful to analyze
             stream.Write(noise);
             stream.Flush(flushToDisk: true);
         }

@@ -108,19 +108,7 @@ internal sealed class SessionStore(RotatingFileLogger log)
             }
 
             // Best-effort overwrite before deleting.
-            var len = new FileInfo(Path).Length;
-            // An empty file has nothing to overwrite and goes straight to deletion.
-            if (len > 0)
-            {
-                // The stream is disposed at the end of this block, before File.Delete runs, so the
-                // delete does not collide with its own open handle.
-                using var fs = new FileStream(Path, FileMode.Open, FileAccess.Write, FileShare.None);
-                var zeros = new byte[len];
-                RandomNumberGenerator.Fill(zeros); // random, not zero - keep deleted bytes unhelpful to analyze
-                fs.Write(zeros);
-                fs.Flush(flushToDisk: true);
-            }
-            File.Delete(Path);
+            SecureFileOps.ShredFile(Path);
             log.Log("session", "cleared", null);
         }
         catch (Exception ex)
