@@ -31,8 +31,8 @@ internal static class ChildProcessInspector
     }
 
     /// <summary>
-    /// The directory prefix ends in a separator, so a sibling such as "Game2" does not pass as
-    /// inside "Game".
+    /// Adding a trailing separator stops a sibling folder from matching. For example, the prefix
+    /// "C:\Game\" does not match "C:\Game2\a.exe".
     /// </summary>
     internal static bool IsUnderDirectory(string? path, string directory)
     {

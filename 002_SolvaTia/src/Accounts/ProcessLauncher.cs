@@ -317,10 +317,7 @@ internal sealed class ProcessLauncher
             return false;
         }
 
-        // Adding a trailing separator stops a sibling folder from matching. For example, the
-        // prefix "C:\Game\" does not match "C:\Game2\a.exe".
-        var directoryPrefix = Path.GetFullPath(gameDirectory).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
-        return Path.GetFullPath(executablePath).StartsWith(directoryPrefix, StringComparison.OrdinalIgnoreCase);
+        return ChildProcessInspector.IsUnderDirectory(executablePath, gameDirectory);
     }
 
     private static Process? FindLaunchedChildProcess(int launcherPid, DateTimeOffset launchedAt, string gameDirectory)
