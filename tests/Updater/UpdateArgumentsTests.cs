@@ -44,5 +44,6 @@ public sealed class UpdateArgumentsTests : IDisposable
         Assert.Throws<FormatException>(() => UpdateArguments.ParseArguments(Args(_package, restart, "soon")));
         Assert.Throws<InvalidDataException>(() => UpdateArguments.ParseArguments(Args(Path.Combine(_root, "missing.zip"), restart, "1")));
         Assert.Throws<InvalidDataException>(() => UpdateArguments.ParseArguments(Args(_package, Path.Combine(_root, "other.exe"), "1")));
+        Assert.Throws<InvalidDataException>(() => UpdateArguments.ParseArguments(Args(_package, Path.Combine(_target + "2", "game.exe"), "1")));
     }
 }

@@ -191,8 +191,9 @@ internal sealed record UpdateArguments(string PackagePath, string TargetDirector
     private static UpdateArguments Validate(UpdateArguments request)
     {
         // The package must exist, the target must be an existing directory, and the restart path
-        // must start with the target path, ignoring case.
-        if (!File.Exists(request.PackagePath) || !Directory.Exists(request.TargetDirectory) || !request.RestartPath.StartsWith(request.TargetDirectory, StringComparison.OrdinalIgnoreCase)) throw new InvalidDataException("The update request paths are invalid.");
+        // must lie inside the target, ignoring case; the separator keeps a sibling such as
+        // "game2" from passing for "game".
+        if (!File.Exists(request.PackagePath) || !Directory.Exists(request.TargetDirectory) || !request.RestartPath.StartsWith(request.TargetDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase)) throw new InvalidDataException("The update request paths are invalid.");
         return request;
     }
 
