@@ -23,14 +23,17 @@ public sealed class ProfileAndSessionTests
     }
 
     [Fact]
-    public void CleaningUpShredsTheGivenProfile()
+    public void CleaningUpKeepsTheLiveSessionsProfile()
     {
         string path = Path.GetTempFileName();
         File.WriteAllText(path, "hostingId=secret");
+        try
+        {
+            new ClientProfileStore(_logger).CleanupProfiles(path);
 
-        new ClientProfileStore(_logger).CleanupProfiles(path);
-
-        Assert.False(File.Exists(path));
+            Assert.Equal("hostingId=secret", File.ReadAllText(path));
+        }
+        finally { File.Delete(path); }
     }
 
     [Fact]

@@ -208,18 +208,16 @@ internal sealed class ClientProfileStore
         return (string.Join(StringTable.Resource78(), lines), sections, slotEdits);
     }
 
-    // Shreds the given profile, then every profile this launcher wrote.
+    // Shreds every profile this launcher wrote but the given one, the live session's.
     internal void CleanupProfiles(string? keep = null)
     {
         try
         {
-            // The given path is shredded first, even when it lies outside ProfileDirectory.
-            if (keep != null) SecureFileOps.ShredFile(keep);
             if (!Directory.Exists(ProfileDirectory)) return;
             // An exception ends the loop and is only traced, so files after a failing one are left
             // in place.
             foreach (string file in Directory.GetFiles(ProfileDirectory, StringTable.Resource108()))
-                SecureFileOps.ShredFile(file);
+                if (!string.Equals(file, keep, StringComparison.OrdinalIgnoreCase)) SecureFileOps.ShredFile(file);
         }
         catch (Exception ex) { _log.LogTrace(StringTable.Resource66(), StringTable.Resource109(), new { error = ex.Message }); }
     }

@@ -49,13 +49,23 @@ internal sealed class NewsLoader
                 {
                     DiagnosticsReporter.Report(Resources.StringTable.Resource649(), AppPaths.NewsCachePath, Resources.StringTable.Resource845(), Resources.StringTable.Resource846(), null);
                     // The raw bytes are cached, not the cleaned items, so the cache is parsed
-                    // again with the same rules on the next load.
-                    await File.WriteAllBytesAsync(AppPaths.NewsCachePath, bytes, cancellationToken).ConfigureAwait(false);
+                    // again with the same rules on the next load. A failed write still shows the
+                    // fresh items.
+                    try
+                    {
+                        await File.WriteAllBytesAsync(AppPaths.NewsCachePath, bytes, cancellationToken).ConfigureAwait(false);
+                    }
+                    catch (IOException ex)
+                    {
+                        logger.LogTrace(Resources.StringTable.Resource847(), Resources.StringTable.Resource850(), new FilePathError<string, string>(AppPaths.NewsCachePath, ex.Message));
+                    }
                     logger.Log(Resources.StringTable.Resource847(), Resources.StringTable.Resource848(), new CountLogValue<int>(items.Count));
                     return items;
                 }
             }
-            catch (Exception ex) when (ex is HttpRequestException or JsonException or InvalidDataException or IOException)
+            // The client's own timeout cancels without the caller's token; it falls back like any
+            // other failed download.
+            catch (Exception ex) when (ex is HttpRequestException or JsonException or InvalidDataException or IOException || (ex is TaskCanceledException && !cancellationToken.IsCancellationRequested))
             {
                 logger.LogTrace(Resources.StringTable.Resource847(), Resources.StringTable.Resource849(), new MessageLogValue<string>(ex.Message));
             }

@@ -112,10 +112,10 @@ internal sealed class ProcessLauncher
             var launcherProcessId = launcherProcess.Id;
 
             // The timeout is kept between 1 and 600 seconds. For example, 0 becomes 1 s and 900
-            // becomes 600 s.
+            // becomes 600 s. Without waiting for a child, the started process is the game.
             gameProcess = launch.WaitForChildProcesses
                 ? await DetectGameAsync(launcherProcess, childStartedAt, launch, instanceWorkingDirectory, TimeSpan.FromSeconds(Math.Clamp(launch.ChildDetectTimeoutSeconds, 1, 600)))
-                : null;
+                : launcherProcess;
 
             if (gameProcess is null)
             {

@@ -43,9 +43,6 @@ internal sealed class TunnelServer : IDisposable
         /// <summary>Raised when a session ends before the gateway handshake succeeded.</summary>
         internal event Action? TunnelFailedBeforeEstablished;
 
-        /// <summary>Set once the gateway handshake has succeeded.</summary>
-        private bool _established;
-
         /// <summary>Process id of the game client that is allowed to use the tunnel.</summary>
         private int _expectedClientPid;
 
@@ -162,6 +159,9 @@ internal sealed class TunnelServer : IDisposable
         {
             if (_listener is null) { throw new InvalidOperationException(StringTable.Resource291()); }
             _signer = signer;
+            // The last session is cancelled, so its accept loop and relay stop and only the new
+            // session takes connections.
+            _cts?.Cancel();
             _cts = new CancellationTokenSource();
             // The session id is the first 8 characters of a fresh GUID. It is only for log
             // correlation, not for uniqueness across runs.
@@ -177,8 +177,6 @@ internal sealed class TunnelServer : IDisposable
                 launch = HashLaunchId(launchId),
                 clientPid
             });
-            // A new token source replaces the old one without disposing it. Dispose cancels only
-            // the latest one.
             _tunnelTask = Task.Run(() => RelaySessionAsync(launchId, host, port, pin, clientPid, timeoutMs, _cts!.Token));
         }
 
@@ -189,6 +187,8 @@ internal sealed class TunnelServer : IDisposable
             SslStream? tls = null;
             Stopwatch stopwatch = Stopwatch.StartNew();
             string outcome = StringTable.Resource288();
+            // Set once this session's gateway handshake has succeeded.
+            bool established = false;
             try
             {
                 inbound = await _listener!.AcceptTcpClientAsync(cancellationToken);
@@ -232,7 +232,7 @@ internal sealed class TunnelServer : IDisposable
 
                 // Set before relaying starts. From here on, an end of session no longer closes the
                 // listener or raises the failure event.
-                _established = true;
+                established = true;
                 _logger.Log(StringTable.Resource286(), StringTable.Resource876(), new
                 {
                     session = _sessionId,
@@ -270,15 +270,15 @@ internal sealed class TunnelServer : IDisposable
                 // A session that never finished the handshake closes the listener, so a later
                 // attempt has to call Reopen or TryListen before StartTunnel. An established
                 // session leaves it open so the accept loop can keep forwarding login traffic.
-                if (!_established) { CloseListener(); }
+                if (!established) { CloseListener(); }
                 if (tls is not null) { await tls.DisposeAsync(); }
                 inbound?.Dispose();
                 outbound?.Dispose();
 
-                _logger.Log(StringTable.Resource286(), StringTable.Resource883(), new { session = _sessionId, outcome, established = _established, elapsedMs = stopwatch.ElapsedMilliseconds });
+                _logger.Log(StringTable.Resource286(), StringTable.Resource883(), new { session = _sessionId, outcome, established, elapsedMs = stopwatch.ElapsedMilliseconds });
                 // The event is raised last, after the sockets are disposed and the outcome is
                 // logged, so handlers see a closed listener and IsListening reads false.
-                if (!_established) { TunnelFailedBeforeEstablished?.Invoke(); }
+                if (!established) { TunnelFailedBeforeEstablished?.Invoke(); }
             }
         }
 

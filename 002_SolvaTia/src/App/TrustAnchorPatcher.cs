@@ -116,7 +116,8 @@ internal sealed class TrustAnchorPatcher
         catch (Exception ex)
         {
             TryDelete(downloadedPath);
-            return await RollbackAsync(targetPath, backupLocalPath, originalHash, patch, cancellationToken, ex.Message);
+            // CancellationToken.None lets the rollback run when the failure was the cancellation.
+            return await RollbackAsync(targetPath, backupLocalPath, originalHash, patch, CancellationToken.None, ex.Message);
         }
     }
 
