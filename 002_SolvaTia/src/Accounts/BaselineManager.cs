@@ -17,7 +17,7 @@ namespace Accounts;
 internal sealed class BaselineManager(
     RotatingFileLogger logger,
     string? launcherStatePath = null,
-    IFileVerifier? launcher = null)
+    IFileVerifier? processGuard = null)
 {
     private const int MaxMutationGenerations = 10;
     private static readonly string[] CompanionFileNames =
@@ -25,7 +25,7 @@ internal sealed class BaselineManager(
     private readonly RotatingFileLogger logger = logger;
     private readonly string launcherStatePath = launcherStatePath
         ?? Path.Combine(AppPaths.DataRoot, StringTable.Resource275());
-    private readonly IFileVerifier launcher = launcher ?? new ProcessGuard();
+    private readonly IFileVerifier processGuard = processGuard ?? new ProcessGuard();
 
     /// <summary>
     /// Returns the baseline that PrepareLaunch later checks against. It throws if a target process
@@ -414,7 +414,7 @@ internal sealed class BaselineManager(
             new { attemptId = request.AttemptId, changes = changes.Count });
     }
 
-    private async Task PruneOldBackupsAsync(string generationDirectory, string keepFingerprint,
+    private async Task PruneOldBackupsAsync(string generationDirectory, string approvedSha256,
         CancellationToken cancellationToken)
     {
         string backupRoot = Path.Combine(generationDirectory, StringTable.Resource727());
@@ -431,7 +431,7 @@ internal sealed class BaselineManager(
         // hash to the retained set keeps the approved backup even when it falls outside the newest
         // ten.
         HashSet<string> retained = new(generations.Take(MaxMutationGenerations).Select(directory => directory.Name),
-            StringComparer.OrdinalIgnoreCase) { keepFingerprint };
+            StringComparer.OrdinalIgnoreCase) { approvedSha256 };
         foreach (DirectoryInfo removed in generations.Where(directory => !retained.Contains(directory.Name)))
         {
             // Cancellation is checked between deletions, so a cancelled prune can leave some old
@@ -462,7 +462,7 @@ internal sealed class BaselineManager(
 
     private void EnsureNoTargetProcesses(string gameDirectory, IReadOnlyCollection<string> processNames)
     {
-        if (launcher.Verify(gameDirectory, processNames))
+        if (processGuard.Verify(gameDirectory, processNames))
             throw new TargetProcessRunningException();
     }
 

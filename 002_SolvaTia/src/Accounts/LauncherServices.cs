@@ -86,9 +86,9 @@ namespace Accounts
                 ClientProfile = new ClientProfileStore(logger),
                 LaunchBridge = new TunnelServer(logger),
                 RouteACoordinator = new PatchRunner(
-                    new VerifyHandler(injectorFactory.A),
+                    new VerifyHandler(injectorFactory.Verify),
                     injectorFactory.Injector,
-                    (hostname, ct) => router.A(hostname, PatchRunner.DefaultPins, ct),
+                    (hostname, ct) => router.Resolve(hostname, PatchRunner.DefaultPins, ct),
                     routeVerifier.VerifyRoute,
                     logger)
             };

@@ -93,7 +93,7 @@ internal static class ModuleLister
         }
         catch (Exception ex)
         {
-            logger.Log(StringTable.Resource229(), StringTable.Resource230(), new iz<string, string>(ex.GetType().Name, ex.Message));
+            logger.Log(StringTable.Resource229(), StringTable.Resource230(), new ExceptionLogValue<string, string>(ex.GetType().Name, ex.Message));
         }
 
         return names;

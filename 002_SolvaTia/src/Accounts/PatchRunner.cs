@@ -43,7 +43,7 @@ internal sealed class VerifyHandler
 
 internal sealed class RouteInjectorFactory(RotatingFileLogger logger)
 {
-    internal Task<bool> A(string hostname, CancellationToken cancellationToken) => Injector(hostname, cancellationToken);
+    internal Task<bool> Verify(string hostname, CancellationToken cancellationToken) => Injector(hostname, cancellationToken);
 
     /// <summary>No route injector ships in this source, so no route is injected.</summary>
     internal Task<bool> Injector(string hostname, CancellationToken cancellationToken)
@@ -56,7 +56,7 @@ internal sealed class RouteInjectorFactory(RotatingFileLogger logger)
 internal sealed class GatewayRouter(RotatingFileLogger logger)
 {
     /// <summary>A route through the gateway needs a pin to check the gateway against.</summary>
-    internal Task<bool> A(string hostname, IReadOnlyList<string> pins, CancellationToken cancellationToken)
+    internal Task<bool> Resolve(string hostname, IReadOnlyList<string> pins, CancellationToken cancellationToken)
     {
         logger.LogTrace("route", "gateway route", new { hostname, pins = pins.Count });
         return Task.FromResult(pins.Count > 0);

@@ -123,8 +123,8 @@ internal sealed class ProcessLauncher
             }
 
             // An unreadable image path becomes an empty string, so the result never carries null.
-            var gameStatus = ReadProcessExecutablePath(gameProcess) ?? string.Empty;
-            _logger.Log(Resources.StringTable.Resource682(), "Configured child process detection completed.", new { Wrapper = Resources.StringTable.Resource684(), LauncherProcessId = launcherProcess.Id, GameProcessId = gameProcess.Id, GameExecutablePath = gameStatus, ModuleFolder = instanceWorkingDirectory, Detection = Resources.StringTable.Resource691() });
+            var gameExecutablePath = ReadProcessExecutablePath(gameProcess) ?? string.Empty;
+            _logger.Log(Resources.StringTable.Resource682(), "Configured child process detection completed.", new { Wrapper = Resources.StringTable.Resource684(), LauncherProcessId = launcherProcess.Id, GameProcessId = gameProcess.Id, GameExecutablePath = gameExecutablePath, ModuleFolder = instanceWorkingDirectory, Detection = Resources.StringTable.Resource691() });
 
             // The task is not awaited. It owns the two Process objects and clears the in-progress
             // flag when the game ends.
@@ -133,7 +133,7 @@ internal sealed class ProcessLauncher
             // before start.
             _ = RecheckProtectedFileAsync(launcherBaselinePath, launcherBaselineNeverRepair, launcherProcessId, launch);
 
-            var firstResult = new LaunchResult(launcherProcessId, gameProcess.Id, gameStatus);
+            var firstResult = new LaunchResult(launcherProcessId, gameProcess.Id, gameExecutablePath);
             // Ownership of both Process objects passes to the background tasks started above,
             // which dispose them. Nulling these locals keeps that handoff explicit, so this method
             // never disposes the handles once they are given away.

@@ -52,9 +52,9 @@ internal sealed class TunnelServer : IDisposable
         /// <summary>Port for <see cref="_loginServerAddress"/>.</summary>
         private int _transportPort;
 
-        public TunnelServer(RotatingFileLogger aa)
+        public TunnelServer(RotatingFileLogger logger)
         {
-            _logger = aa;
+            _logger = logger;
             _sessionId = string.Empty;
             _transportPort = DefaultPort;
         }

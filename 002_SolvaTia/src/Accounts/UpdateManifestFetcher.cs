@@ -67,9 +67,9 @@ internal sealed class UpdateManifestFetcher
             ValidateManifest(manifest);
             return manifest;
         }
-        catch (JsonException them)
+        catch (JsonException ex)
         {
-            throw new InvalidDataException(Resources.StringTable.Resource395(), them);
+            throw new InvalidDataException(Resources.StringTable.Resource395(), ex);
         }
     }
 

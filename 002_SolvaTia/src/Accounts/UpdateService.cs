@@ -27,16 +27,16 @@ internal sealed partial class UpdateService
     }
 
     internal async Task<UpdateResult> UpdateAsync(string rootPath, string channel, IReadOnlyList<FileIssue> issues, IReadOnlyCollection<string> excludedPaths, bool verify, bool force, int parallelism, int retries, int timeoutSeconds, IProgress<UpdateProgress>? progress, CancellationToken token) => await UpdateFromIssuesAsync(rootPath, channel, issues, UpdateFileFilter.FromPreservedFiles(excludedPaths), verify, force, parallelism, retries, timeoutSeconds, progress, token);
-    internal async Task<UpdateResult> UpdateFromIssuesAsync(string rootPath, string channel, IReadOnlyList<FileIssue> issues, UpdateFileFilter source, bool verify, bool force, int parallelism, int retries, int timeoutSeconds, IProgress<UpdateProgress>? progress, CancellationToken token)
+    internal async Task<UpdateResult> UpdateFromIssuesAsync(string rootPath, string channel, IReadOnlyList<FileIssue> issues, UpdateFileFilter filter, bool verify, bool force, int parallelism, int retries, int timeoutSeconds, IProgress<UpdateProgress>? progress, CancellationToken token)
     {
         // Repair runs only when both verify and force are set. Otherwise the call is logged and
         // rejected.
         if (!verify || !force) { logger.Log(StringTable.Resource575(), StringTable.Resource662(), new { rootPath, verify, force, issueCount = issues.Count, reason = StringTable.Resource663() }); throw new InvalidOperationException(StringTable.Resource664()); }
-        var pendingIssues = issues.Where(i => source.ShouldRepairFile(rootPath, i)).ToList();
+        var pendingIssues = issues.Where(i => filter.ShouldRepairFile(rootPath, i)).ToList();
         var inFlightBytes = new ConcurrentDictionary<string, long>(StringComparer.OrdinalIgnoreCase);
         var completedBytes = 0L;
         var completedFiles = 0;
-        var failedFiles = 0;
+        var updatedFiles = 0;
         var errorMessages = new ConcurrentBag<string>();
         long totalBytes = pendingIssues.Sum(f => f.File.Size);
         var clock = System.Diagnostics.Stopwatch.StartNew();
@@ -82,7 +82,7 @@ internal sealed partial class UpdateService
                 inFlightBytes.TryRemove(issue.File.Path, out _);
                 Interlocked.Add(ref completedBytes, issue.File.Size);
                 Interlocked.Increment(ref completedFiles);
-                Interlocked.Increment(ref failedFiles);
+                Interlocked.Increment(ref updatedFiles);
             }
             catch (OperationCanceledException) when (ct.IsCancellationRequested) { throw; }
             catch (Exception ex)
@@ -97,7 +97,7 @@ internal sealed partial class UpdateService
         // because ForEachAsync throws.
         await cache.SaveAsync(token);
         // Errors are sorted so their order does not depend on which download finished first.
-        var result = new UpdateResult(errorMessages.IsEmpty, failedFiles, errorMessages.OrderBy(static value => value).ToList());
+        var result = new UpdateResult(errorMessages.IsEmpty, updatedFiles, errorMessages.OrderBy(static value => value).ToList());
         logger.Log(StringTable.Resource363(), StringTable.Resource665(), new { result.Succeeded, result.UpdatedFiles, errorCount = result.Errors.Count });
         return result;
     }

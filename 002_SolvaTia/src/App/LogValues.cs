@@ -11,7 +11,7 @@ internal sealed record UriLogValue<T>(T Uri);
 
 internal sealed record FilePathError<TPath, TError>(TPath Path, TError Error);
 
-internal sealed record iz<T1, T2>(T1 Type, T2 Message);
+internal sealed record ExceptionLogValue<TType, TMessage>(TType Type, TMessage Message);
 
 /// <summary>A read-only list that holds exactly one item.</summary>
 internal sealed class SingleItemList<T>(T item) : ReadOnlyCollection<T>([item]);

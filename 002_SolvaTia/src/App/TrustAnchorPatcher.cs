@@ -54,7 +54,7 @@ internal sealed class TrustAnchorPatcher
             TrustAnchorStatus.UnrecognizedBinary, patch.TargetPath, "体检未通过，已跳过 exe 补丁。");
     }
 
-    internal async Task<TrustAnchorResult> ApplyPatchAsync(string installDirectory, TrustAnchorPatch patch, string installRoot, CancellationToken cancellationToken)
+    internal async Task<TrustAnchorResult> ApplyPatchAsync(string installDirectory, TrustAnchorPatch patch, string baseUrl, CancellationToken cancellationToken)
     {
         var check = await CheckTargetAsync(installDirectory, patch, cancellationToken);
         if (check.Status != TrustAnchorStatus.ReadyToPatch)
@@ -87,7 +87,7 @@ internal sealed class TrustAnchorPatcher
         var downloadedPath = backupLocalPath + ".patched.download";
         try
         {
-            await DownloadPatchedAsync(installRoot, patch, downloadedPath, cancellationToken);
+            await DownloadPatchedAsync(baseUrl, patch, downloadedPath, cancellationToken);
             // The download is hash-checked before the replace. A corrupt or wrong download
             // therefore never touches the target, even though the status says RolledBack.
             var patchedHash = await UpdateVerifier.ComputeSha256Async(downloadedPath, cancellationToken);
@@ -121,9 +121,9 @@ internal sealed class TrustAnchorPatcher
         }
     }
 
-    private async Task DownloadPatchedAsync(string installRoot, TrustAnchorPatch patch, string destinationPath, CancellationToken cancellationToken)
+    private async Task DownloadPatchedAsync(string baseUrl, TrustAnchorPatch patch, string destinationPath, CancellationToken cancellationToken)
     {
-        var patchUri = ResourceValidator.CombineUrl(installRoot, patch.PatchedFileUrl);
+        var patchUri = ResourceValidator.CombineUrl(baseUrl, patch.PatchedFileUrl);
         // ResponseHeadersRead streams the body straight to disk instead of buffering the whole
         // executable in memory.
         using var response = await _httpClient.GetAsync(patchUri, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
