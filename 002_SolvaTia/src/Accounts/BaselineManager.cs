@@ -489,7 +489,7 @@ internal sealed class BaselineManager(
         {
             // Passing typeof(T) makes the source-generated context pick the metadata for the
             // declared type.
-            await JsonSerializer.SerializeAsync(stream, (object?)value, typeof(T), LauncherJsonContext.Indented,
+            await JsonSerializer.SerializeAsync(stream, value, typeof(T), LauncherJsonContext.Indented,
                 cancellationToken);
             await stream.FlushAsync(cancellationToken);
         }

@@ -79,11 +79,11 @@ namespace Accounts
         /// </summary>
         internal static byte[] CombineHashWithPayload(ReadOnlySpan<byte> hash, ReadOnlySpan<byte> payload)
         {
-            if (hash.Length != 32)
+            if (hash.Length != DigestLength)
             {
                 throw new InvalidDataException(
                     Resources.StringTable.dD() +
-                    32 +
+                    DigestLength +
                     Resources.StringTable.Resource220());
             }
 
@@ -122,7 +122,7 @@ namespace Accounts
             int offset = 0;
             MagicHeader.CopyTo(record, offset);
             offset += MagicHeader.Length;
-            record[offset++] = 1;
+            record[offset++] = RecordVersion;
             BinaryPrimitives.WriteUInt16BigEndian(record.AsSpan(offset), (ushort)labelBytes.Length);
             offset += 2;
             labelBytes.CopyTo(record, offset);
@@ -162,12 +162,12 @@ namespace Accounts
                 throw new InvalidDataException(Resources.StringTable.IB());
             }
 
-            if (header[MagicHeader.Length] != 1)
+            if (header[MagicHeader.Length] != ProtocolVersion)
             {
                 throw new InvalidDataException(Resources.StringTable.Ib() + header[MagicHeader.Length] + Resources.StringTable.Resource49());
             }
 
-            return await ReadExactAsync(stream, 32, ct);
+            return await ReadExactAsync(stream, DigestLength, ct);
         }
 
         /// <summary>

@@ -13,7 +13,6 @@ namespace Accounts;
 
 internal sealed class ProcessLauncher
 {
-    // The logger instance.
     private readonly RotatingFileLogger _logger;
     private readonly TimeSpan _checksumDebounce;
     private readonly IProcessStarter _processStarter;
@@ -38,7 +37,6 @@ internal sealed class ProcessLauncher
         _recovery = recovery;
     }
 
-    // The constant name.
     internal const string WrapperName = "ProductionWrapper";
 
     internal event EventHandler<LaunchLifecycleResult>? GameExited;
@@ -370,10 +368,9 @@ internal sealed class ProcessLauncher
                 // The native resolver is tried first. MainModule is used only when the resolver
                 // returns null.
                 imagePath = ProcessImageResolver.GetExecutablePath(process.Id) ?? process.MainModule?.FileName;
-                var rawStartTime = process.StartTime;
                 // The start time is converted to UTC to compare with launchedAt, which is a UTC
                 // timestamp.
-                startTime = rawStartTime.ToUniversalTime();
+                startTime = process.StartTime.ToUniversalTime();
             }
         }
         catch (Exception exception) when (exception is Win32Exception or InvalidOperationException or NotSupportedException)
@@ -502,8 +499,7 @@ internal sealed class ProcessLauncher
             // Write and delete sharing let the hash be taken while another process holds the file
             // open for writing, instead of failing on a sharing violation.
             await using var stream = new FileStream(absolutePath, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Write | FileShare.Delete, 64 * 1024, FileOptions.Asynchronous | FileOptions.SequentialScan);
-            var content = await SHA256.HashDataAsync(stream);
-            var hashHex = Convert.ToHexString(content);
+            var hashHex = Convert.ToHexString(await SHA256.HashDataAsync(stream));
             // Length and the write time are read from the FileInfo created before hashing, so they
             // may describe the file as it was just before the stream was opened.
             return new FileBaseline(true, fileInfo.Length, fileInfo.LastWriteTimeUtc, hashHex, null);
