@@ -19,7 +19,7 @@ internal sealed class BaselineManager(
     string? launcherStatePath = null,
     IFileVerifier? processGuard = null)
 {
-    private const int MaxMutationGenerations = 10;
+    private const int MaxBackupGenerations = 10;
     private static readonly string[] CompanionFileNames =
         new[] { StringTable.Resource281(), StringTable.Resource282(), StringTable.Resource283() };
     private readonly RotatingFileLogger logger = logger;
@@ -430,7 +430,7 @@ internal sealed class BaselineManager(
         // Backup directories are named by the SHA-256 of their content, so adding the approved
         // hash to the retained set keeps the approved backup even when it falls outside the newest
         // ten.
-        HashSet<string> retained = new(generations.Take(MaxMutationGenerations).Select(directory => directory.Name),
+        HashSet<string> retained = new(generations.Take(MaxBackupGenerations).Select(directory => directory.Name),
             StringComparer.OrdinalIgnoreCase) { approvedSha256 };
         foreach (DirectoryInfo removed in generations.Where(directory => !retained.Contains(directory.Name)))
         {
